@@ -1,0 +1,24 @@
+using Pathfinding;
+
+using UnityEngine;
+
+public class AstarTest : MonoBehaviour
+{
+    public Seeker seeker;
+
+    public Transform target;
+    // Start is called before the first frame update
+    private void Start()
+    {
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+
+    public void ssss()
+    {
+        seeker.StartPath(this.seeker.transform.position, target.position);
+    }
+}
