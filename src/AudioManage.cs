@@ -188,18 +188,22 @@ public class AudioManage
 	public void TapMIDIUM()
 	{
 		if (!App.gameData.TapEnabled) return;
+		Handheld.Vibrate();
 	}
 	//震动强烈
 	public void TapHEAVY()
 	{
 		if (!App.gameData.TapEnabled) return;
+		Handheld.Vibrate();
 	}
 	public void TapLIGHT()
 	{
 		if (!App.gameData.TapEnabled) return;
+		Handheld.Vibrate();
 	}
 	public void TapMinLIGHT()
 	{
 		if (!App.gameData.TapEnabled) return;
+		Handheld.Vibrate();
 	}
 }

@@ -192,6 +192,7 @@ public class GameManager {
         {
             Debug.Log("隔天了");
             gameData.canSign = true;
+            if (gameData.qianDaoCount >= 7) gameData.qianDaoCount = 0;
             gameData.destoryTank = 0;
             gameData.dicRenWuHasGet = new Dictionary<int, bool>();
         }

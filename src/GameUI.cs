@@ -89,6 +89,7 @@ public class GameUI : BaseUI
 			break;
             case "stop":
             App.GameManager.isPause = true;
+            foreach (DaoDan daoDan in App.BaseScene.GetComponentsInChildren<DaoDan>()) daoDan.OnPause();
             App.UiControl.showUI(UiEnum.PauseUI);
             break;
             case "testAd":

@@ -44,6 +44,7 @@ public class PauseUI : BaseUI {
             case "close":
                 App.UiControl.closeUI(gameObject, () => {
                     App.GameManager.isPause = false;
+                    foreach (DaoDan daoDan in App.BaseScene.GetComponentsInChildren<DaoDan>()) daoDan.OnContinue();
                 });
                 break;
             case "music":

@@ -81,6 +81,12 @@ public class TankAttr
                         }
                         break;
 
+                    case ToolEnum.DEF:
+                        {
+                            DEF += dicItem.Value;
+                        }
+                        break;
+
                     case ToolEnum.ATT:
                         {
                             ATT += dicItem.Value;
@@ -137,6 +143,8 @@ public class TankAttr
         {
             case ToolEnum.HP:
                 return HP;
+            case ToolEnum.DEF:
+                return DEF;
             case ToolEnum.ATT:
                 return ATT;
             case ToolEnum.SPD:

@@ -1,6 +1,6 @@
 // Stand-in for the Android phone the game runs on: Unity's player activity
 // (com.unity3d.player.UnityPlayer.currentActivity), the network, notification settings and tray,
-// the app icon's badge, and the SDK pages shown over the game, with what a user does to them.
+// the app icon's badge, the vibration motor, and the SDK pages shown over the game, with what a user does to them.
 using System;
 using System.Collections.Generic;
 
@@ -36,6 +36,7 @@ namespace Android
         public static bool notificationsAllowed = true;   // the app's notification permission in the settings
         public static int badge;                          // the number on the app icon
         public static int launches;                       // times the game's launch activity was started
+        public static int vibrations;                     // times the phone has vibrated
         public static int unreadSupportMessages;          // customer service replies the player has not read
         public static readonly List<PushNotification> tray = new List<PushNotification>();
         static readonly List<KeyValuePair<string, Action<bool>>> pages = new List<KeyValuePair<string, Action<bool>>>();
@@ -46,7 +47,7 @@ namespace Android
         {
             online = notificationsAllowed = true;
             model = "Xiaomi MI 8";
-            badge = launches = unreadSupportMessages = 0;
+            badge = launches = vibrations = unreadSupportMessages = 0;
             tray.Clear();
             pages.Clear();
             AndroidLooper.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, SystemInfo and PlayerPrefs: the game's folders (Assets found
+// Stand-in for Unity's Application, SystemInfo, Handheld and PlayerPrefs: the game's folders (Assets found
 // from the current directory, saved data under $GAME_DATA_DIR or the user's home), a device id
 // kept on disk, and preferences kept in playerprefs.json, written on every change.
 using System;
@@ -44,6 +44,11 @@ namespace UnityEngine
         {
             get { return Android.AndroidPhone.online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
         }
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { Android.AndroidPhone.vibrations++; }
     }
 
     public static class SystemInfo

@@ -171,4 +171,16 @@ public class MenuTests
         GameWorld.Start(saved);
         Assert.Equal((0, 0, true), (App.gameData.destoryTank, App.gameData.dicRenWuHasGet.Count, App.gameData.canSign));
     }
+
+    [Fact]
+    public void SignIn_AfterSevenDays_TheWeekStartsAgain()
+    {
+        GameWorld.Start(Save(d => { d.coin = 0; d.qianDaoCount = 7; d.canSign = false; d.isNextStr = DateTime.Now.AddDays(-1).ToOADate(); }));
+        Tap("qianDao");
+        Assert.True(Ui("QianDaoUI(Clone)/content/days/day1/jinRi") != null);
+        Assert.Null(Ui("QianDaoUI(Clone)/content/days/day7/yiLingQu"));
+        Tap("lingQu");
+        Engine.Run(3f);
+        Assert.Equal(("400", 1), (Txt("Menu(Clone)/top/jinBi/num"), App.gameData.qianDaoCount));
+    }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android;
 using UnityEngine;
 using UnityEngine.UI;
@@ -154,5 +156,22 @@ public class PagesTests
         Assert.Equal(("0", "1500"), (Rockets(), Coins()));
         foreach (string b in new[] { "jiNengKongTou", "eWaiNengLiDian", "nengLiTuPo", "nengLichongZhi", "jinBi1" })
             Assert.False(Interactable(p, b));
+    }
+
+    // Base defence 5, +3 from the driver; a shell of 10 from an attacker without attack does 10 - 8.
+    [Fact]
+    public void DriverSoldierDefence_ShownInTheFactory_TakenOffHits()
+    {
+        var soldier = new ShiGuanData { weiZhi = ShiGuanWeiZhi.jaShiYuan, addAttr = new List<Dictionary<ToolEnum, float>> { new Dictionary<ToolEnum, float> { { ToolEnum.DEF, 3 }, { ToolEnum.ATT, 4 } } } };
+        GameWorld.Start(Save(d => d.dicdicShiGuan[0][ShiGuanWeiZhi.jaShiYuan] = soldier));
+        Tap("gongchang");
+        Transform attr = Page("ShuXingUI").Find("attr");
+        Assert.Equal(("攻击：20", "+14"), (Txt(attr.GetChild(1), "zhi"), Txt(attr.GetChild(1), "jia")));
+        Transform def = Enumerable.Range(0, attr.childCount).Select(attr.GetChild).Single(t => Txt(t, "zhi") == "防御：5");
+        Assert.Equal("+3", Txt(def, "jia"));
+        Tap("Menu(Clone)/bottom/jidi");
+        Tap("StartGame", 3.5f);
+        TankAttr noAttack = new TankAttr(1, 0, 0, 0, 0, 0, 0, 0, 0, 0, BulletEnum.puTong);
+        Assert.Equal(2, App.GameManager.GetDmg(10, noAttack, App.GameManager.player.attr).atk);
     }
 }

@@ -164,4 +164,31 @@ public class PlayTests
         Assert.Single(World("DaZhao"));
         Assert.True(RunUntil(() => Floating().Contains("-30"), 2));
     }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void DestroyedTanksVibrateThePhone_OnlyWithVibrationOn(bool on)
+    {
+        GameData save = GameWorld.Saved();
+        save.TapEnabled = on;
+        Play(0, 0, save);
+        Assert.True(RunUntil(() => App.gameData.destoryTank > 0, 30));
+        Assert.Equal(on, Android.AndroidPhone.vibrations > 0);
+    }
+
+    [Fact]
+    public void PauseHoldsShellsInFlight_CloseLetsThemFlyOn()
+    {
+        Play(0, (int)BulletEnum.liuDan);
+        Assert.True(RunUntil(() => World("daoDan").Length > 0, 12));
+        Rigidbody shell = World("daoDan")[0].GetComponent<Rigidbody>();
+        GameWorld.Click("stop");
+        Vector3 at = shell.transform.position;
+        Engine.Run(1f);
+        Assert.Equal(at, shell.transform.position);
+        GameWorld.Click("PauseUI(Clone)/content/close");
+        Engine.Run(0.5f);
+        Assert.NotEqual(at, shell.transform.position);
+    }
 }
