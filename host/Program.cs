@@ -1,5 +1,5 @@
 // The start: plays Unity's part for the game. Loads the start scene, then runs commands from
-// standard input (wait S, click NAME, drag/move X Y, release, pause, resume, show, quit).
+// standard input (wait S, click NAME, drag/move X Y, release, pause, resume, back, show, quit).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -26,6 +26,7 @@ public static class Program
                 case "release": Engine.TouchUp(); Engine.Step(); break;
                 case "pause": Engine.Pause(true); break;
                 case "resume": Engine.Pause(false); break;
+                case "back": Android.AndroidPhone.Back(); Engine.Step(); break;
                 case "show": Console.Write(Engine.Show()); break;
                 case "quit": Engine.Quit(); return;
                 default: Console.WriteLine("unknown command " + a[0]); break;

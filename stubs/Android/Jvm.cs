@@ -32,6 +32,13 @@ namespace Android
             { "com.unity3d.player.UnityPlayer", typeof(UnityPlayer) },
             { "com.ss.union.login.sdk.LGSDK", typeof(UnionSdk) },
             { "com.ss.union.sdk.ad.dto.LGRewardVideoAdDTO", typeof(JavaObject) },
+            { "com.ss.union.sdk.ad.dto.LGFullScreenVideoAdDTO", typeof(JavaObject) },
+            { "com.ss.union.sdk.ad.dto.LGNativeBannerAdDTO", typeof(JavaObject) },
+            { "com.ss.union.sdk.ad.dto.LGBaseConfigAdDTO$ExpectedImageSize", typeof(ImageSize) },
+            { "com.ss.union.sdk.videoshare.dto.LGDouYinShareDTO", typeof(DouYinShare) },
+            { "com.ss.union.sdk.videoshare.dto.LGDouYinShareDTO$Type", typeof(ShareType) },
+            { "com.fenvadex.sdk.open.aweme.base.TikTokMicroAppInfo", typeof(MicroAppInfo) },
+            { "com.ss.union.sdk.videoshare.dto.LGAIVideoEditorShareDTO", typeof(JavaObject) },
         };
 
         public static Type FindClass(string name)

@@ -127,4 +127,41 @@ public class AdsTests
         Engine.Step();
         Assert.Equal(new[] { "Guest guest_" + AndroidPhone.deviceId, "fail -1" }, got);
     }
+
+    static AndroidJavaObject Java(object request, string member)
+    {
+        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        return (AndroidJavaObject)(request.GetType().GetMethod(member, flags)?.Invoke(request, null) ?? typeof(LGBaseConfigAdDTO).GetProperty(member, flags).GetValue(request));
+    }
+
+    [Fact]
+    public void AdAndShareRequests_BuildOnThePhone_KeepWhatWasSet()
+    {
+        var fullScreen = new LGFullScreenVideoAdDTO();
+        fullScreen.SetExpectedImageSize(new LGBaseConfigAdDTO.ExpectedImageSize(1080, 1920));
+        AndroidJavaObject size = Java(fullScreen, "JavaObject").Get<AndroidJavaObject>("expectedImageSize");
+        Assert.Equal((1080, 1920), (size.Get<int>("width"), size.Get<int>("height")));
+        var banner = new LGNativeBannerAdDTO();
+        banner.SetCodeID("b1");
+        Assert.Equal("b1", Java(banner, "JavaObject").Get<string>("codeID"));
+
+        var appInfo = new LGDouyinShareDTO.DyMicroAPPInfo();
+        appInfo.SetAppTitle("Tank");
+        appInfo.SetAppUrl("pages/index");
+        var share = new LGDouyinShareDTO();
+        share.AddFilePath("a.mp4");
+        share.AddFilePath("b.png");
+        share.SetShareType(LGDouyinShareDTO.Type.PICTURE);
+        share.SetDyMicroAPPInfo(appInfo);
+        AndroidJavaObject java = Java(share, "GetDouyinDTO");
+        Assert.Equal("[a.mp4, b.png]", java.Get<AndroidJavaObject>("pathList").ToString());
+        Assert.Equal("PICTURE", java.Get<AndroidJavaObject>("type").ToString());
+        AndroidJavaObject app = java.Get<AndroidJavaObject>("dyMicroAppInfo");
+        Assert.Equal(("Tank", "pages/index"), (app.Get<string>("appTitle"), app.Get<string>("appUrl")));
+        Assert.True(System.IO.Directory.Exists(LGDouyinShareDTO.GetBaseDir()));
+
+        var edit = new LGAIVideoEditorShareDTO();
+        edit.SetInputVideoPath("a.mp4");
+        Assert.Equal("a.mp4", edit.GetAndroidJavaObject().Get<string>("inputVideoPath"));
+    }
 }
