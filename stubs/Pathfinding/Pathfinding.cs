@@ -169,7 +169,7 @@ namespace Pathfinding
     public class AIPath : MonoBehaviour
     {
         public float maxSpeed = 5;
-        public float rotationSpeed = 360;
+        float rotationSpeed = 360;
         public bool canMove = true;
         public Vector3 velocity { get; private set; }
         List<Vector3> m_Path;

@@ -29,7 +29,6 @@ namespace Spine
             m_Tracks[trackIndex] = e;
             return e;
         }
-        public TrackEntry GetCurrent(int trackIndex) { return m_Tracks.TryGetValue(trackIndex, out TrackEntry e) ? e : null; }
     }
 }
 

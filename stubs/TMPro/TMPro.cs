@@ -9,9 +9,8 @@ namespace TMPro
     public struct TMP_LinkInfo
     {
         public int linkTextfirstCharacterIndex, linkTextLength;
-        internal string m_Id, m_Text;
+        internal string m_Id;
         public string GetLinkID() { return m_Id; }
-        public string GetLinkText() { return m_Text; }
     }
 
     public class TMP_TextInfo
@@ -56,7 +55,7 @@ namespace TMPro
                     }
                     else if (tag == "/link" && open >= 0)
                     {
-                        links.Add(new TMP_LinkInfo { m_Id = id, linkTextfirstCharacterIndex = open, linkTextLength = visible.Length - open, m_Text = visible.ToString(open, visible.Length - open) });
+                        links.Add(new TMP_LinkInfo { m_Id = id, linkTextfirstCharacterIndex = open, linkTextLength = visible.Length - open });
                         open = -1;
                     }
                 }

@@ -6,14 +6,14 @@ using System;
 
 namespace UnityEngine
 {
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    [Flags] public enum DepthTextureMode { None = 0, Depth = 1 }
 
     public sealed class Camera : Behaviour
     {
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public float nearClipPlane = 0.3f;
         public DepthTextureMode depthTextureMode;
 
         // The first enabled camera on an active object tagged "MainCamera".

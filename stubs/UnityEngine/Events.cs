@@ -121,8 +121,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke()
         {
             InvokePersistent(null, null);
@@ -136,8 +134,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke(T0 arg0)
         {
             InvokePersistent(typeof(T0), arg0);

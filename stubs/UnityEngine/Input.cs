@@ -6,13 +6,11 @@ namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Escape = 27 }
+    public enum KeyCode { D = 100, F = 102 }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -25,19 +23,17 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return s_Touches[index]; }
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) { return button == 0 && s_Touches.Count > 0 && s_Touches[0].phase != TouchPhase.Ended; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Touches.Count > 0 && s_Touches[0].phase == TouchPhase.Began; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Touches.Count > 0 && s_Touches[0].phase == TouchPhase.Ended; }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 
         internal static void TouchDown(Vector2 p)
         {
-            s_Touches.Add(new Touch { fingerId = s_Touches.Count, position = p, phase = TouchPhase.Began });
+            s_Touches.Add(new Touch { position = p, phase = TouchPhase.Began });
             mousePosition = p;
         }
         internal static void TouchMove(int finger, Vector2 p)
         {
             Touch t = s_Touches[finger];
-            t.deltaPosition = p - t.position;
             t.position = p;
             t.phase = TouchPhase.Moved;
             s_Touches[finger] = t;
@@ -47,7 +43,6 @@ namespace UnityEngine
         {
             Touch t = s_Touches[finger];
             t.phase = TouchPhase.Ended;
-            t.deltaPosition = Vector2.zero;
             s_Touches[finger] = t;
         }
         internal static void KeyDown(KeyCode key) { s_KeysDown.Add(key); }
@@ -65,13 +60,6 @@ namespace UnityEngine
                     continue;
                 }
                 t.phase = TouchPhase.Stationary;
-                t.deltaPosition = Vector2.zero;
-                s_Touches[i] = t;
-            }
-            for (int i = 0; i < s_Touches.Count; i++)
-            {
-                Touch t = s_Touches[i];
-                t.fingerId = i;
                 s_Touches[i] = t;
             }
         }

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
     public static class Screen
     {
@@ -26,9 +26,7 @@ namespace UnityEngine
             set
             {
                 s_Orientation = value;
-                bool landscape = value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
-                bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
-                if ((landscape && height > width) || (portrait && width > height))
+                if ((value == ScreenOrientation.LandscapeLeft) == (height > width))
                 {
                     int w = width;
                     width = height;
@@ -64,7 +62,7 @@ namespace UnityEngine
             Vector2 p = Vector2.zero;
             Transform canvas = UiCanvas(go.transform);
             if (canvas != null && go.transform is RectTransform rt) p = UiToScreen(canvas, rt.TransformPoint(rt.rect.center));
-            var e = new PointerEventData { position = p, pressPosition = p };
+            var e = new PointerEventData { position = p };
             for (Transform t = go.transform; t != null; t = t.m_Parent)
                 if (SendUi<IPointerClickHandler>(t.gameObject, h => h.OnPointerClick(e))) break;
             return true;
@@ -78,7 +76,7 @@ namespace UnityEngine
             InputQueue.Add(() =>
             {
                 Input.TouchDown(p);
-                s_Pointer = new PointerEventData { position = p, pressPosition = p };
+                s_Pointer = new PointerEventData { position = p };
                 s_DragTarget = DragTargetAt(p);
                 if (s_DragTarget != null) SendUi<IBeginDragHandler>(s_DragTarget, h => h.OnBeginDrag(s_Pointer));
             });
@@ -91,7 +89,6 @@ namespace UnityEngine
             {
                 if (Input.touchCount == 0) return;
                 Input.TouchMove(Input.touchCount - 1, p);
-                s_Pointer.delta = p - s_Pointer.position;
                 s_Pointer.position = p;
                 if (s_DragTarget != null) SendUi<IDragHandler>(s_DragTarget, h => h.OnDrag(s_Pointer));
             });
@@ -103,7 +100,6 @@ namespace UnityEngine
             {
                 if (Input.touchCount == 0) return;
                 Input.TouchUp(Input.touchCount - 1);
-                s_Pointer.delta = Vector2.zero;
                 if (s_DragTarget != null) SendUi<IEndDragHandler>(s_DragTarget, h => h.OnEndDrag(s_Pointer));
                 s_DragTarget = null;
             });

@@ -37,7 +37,7 @@ namespace UnityEngine.Networking
             {
                 msg.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
                 m_Headers.TryGetValue("Content-Type", out string type);
-                msg.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(type ?? uploadHandler.contentType ?? "application/octet-stream");
+                msg.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(type ?? "application/octet-stream");
             }
             foreach (var h in m_Headers)
                 if (!h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) msg.Headers.TryAddWithoutValidation(h.Key, h.Value);
@@ -87,7 +87,6 @@ namespace UnityEngine.Networking
     public abstract class UploadHandler
     {
         public byte[] data { get; protected set; }
-        public string contentType;
     }
 
     public sealed class UploadHandlerRaw : UploadHandler

@@ -1,7 +1,7 @@
-// Stand-in for Unity's physics (UnityEngine.Physics, Collider, BoxCollider, SphereCollider,
-// Rigidbody, Collision, ContactPoint, RaycastHit): world-space axis-aligned boxes, bodies moved by
-// their velocity and gravity, trigger and collision messages when boxes start to overlap, static
-// colliders pushing bodies out, and ray and sphere queries against the same boxes.
+// Stand-in for Unity's physics (UnityEngine.Physics, Collider, BoxCollider, Rigidbody, Collision,
+// ContactPoint, RaycastHit): world-space axis-aligned boxes, bodies moved by their velocity and
+// gravity, trigger and collision messages when boxes start to overlap, static colliders pushing
+// bodies out, and ray and sphere queries against the same boxes.
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +34,6 @@ namespace UnityEngine
             List<Collider> cols = Colliders(bodies);
             foreach (Rigidbody rb in bodies)
             {
-                if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
             }
@@ -62,8 +61,8 @@ namespace UnityEngine
                     float depth = Contact(box[i], box[j], out normal, out point);
                     if (!trigger && depth > Skin)
                     {
-                        if (rb == null && !ra.isKinematic) PushOut(ra, normal, depth, cols, box, body);
-                        else if (ra == null && !rb.isKinematic) PushOut(rb, -normal, depth, cols, box, body);
+                        if (rb == null) PushOut(ra, normal, depth, cols, box, body);
+                        else if (ra == null) PushOut(rb, -normal, depth, cols, box, body);
                     }
                     if (s_Pairs.ContainsKey(key)) continue;
                     if (trigger)
@@ -203,24 +202,11 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        internal override Bounds WorldBounds()
-        {
-            Vector3 s = transform.lossyScale;
-            float r = radius * MathF.Max(MathF.Abs(s.x), MathF.Max(MathF.Abs(s.y), MathF.Abs(s.z)));
-            return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-        }
-    }
 
     public class Rigidbody : Component
     {
         Vector3 m_Velocity;
         public bool useGravity = true;
-        public bool isKinematic;
         public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
     }
 
@@ -242,8 +228,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { Rigidbody rb = collider.attachedRigidbody; return rb != null ? rb.transform : collider.transform; } }
         public ContactPoint[] contacts { get { return m_Contacts; } }
-        public int contactCount { get { return m_Contacts.Length; } }
-        public ContactPoint GetContact(int index) { return m_Contacts[index]; }
     }
 
     public struct RaycastHit

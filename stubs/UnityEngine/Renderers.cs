@@ -52,7 +52,6 @@ namespace UnityEngine
         {
             System.Array.Copy(positions, m_Positions, Mathf.Min(positions.Length, m_Positions.Length));
         }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
     }
 
     public sealed class TrailRenderer : Renderer
@@ -78,7 +77,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         // Seconds a particle lives (the main module's start lifetime).
-        public float startLifetime = 5f;
+        float startLifetime = 5f;
         bool m_Emitting, m_HasParticles;
         float m_StoppedAt;
 

@@ -51,8 +51,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
     }
 
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
@@ -147,7 +145,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Filled = 3 }
 
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Type m_Type;
@@ -219,8 +217,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
-
         Toggle[] Toggles() { return FindObjectsOfType<Toggle>().Where(t => t.group == this && t.isActiveAndEnabled).ToArray(); }
         public bool AnyTogglesOn() { return Toggles().Any(t => t.isOn); }
         internal void NotifyToggleOn(Toggle on)
@@ -247,7 +243,7 @@ namespace UnityEngine.UI
                 if (m_IsOn == value) return;
                 m_IsOn = value;
                 if (group != null && group.isActiveAndEnabled && IsActive()
-                    && (m_IsOn || (!group.AnyTogglesOn() && !group.allowSwitchOff)))
+                    && (m_IsOn || !group.AnyTogglesOn()))
                 {
                     m_IsOn = true;
                     group.NotifyToggleOn(this);
@@ -268,12 +264,11 @@ namespace UnityEngine.UI
         [Serializable] public class OptionData { public string text; }
 
         public List<OptionData> options = new List<OptionData>();
-        public Text captionText;
         public DropdownEvent onValueChanged = new DropdownEvent();
         [SerializeField] int m_Value;
         GameObject m_List;
 
-        // Clamped to the options, as Unity does; a change shows the option and fires onValueChanged.
+        // Clamped to the options, as Unity does; a change fires onValueChanged.
         public int value
         {
             get { return m_Value; }
@@ -281,7 +276,6 @@ namespace UnityEngine.UI
             {
                 if (value == m_Value || options.Count == 0) return;
                 m_Value = Mathf.Clamp(value, 0, options.Count - 1);
-                if (captionText != null) captionText.text = options[m_Value].text;
                 onValueChanged.Invoke(m_Value);
             }
         }
