@@ -120,17 +120,19 @@ static class Example
         appInfo.SetDescription("Defend the base");
         appInfo.SetAppId("tt01");
         appInfo.SetAppUrl("pages/index");
+        string shareDir = LGDouyinShareDTO.GetBaseDir();
         var share = new LGDouyinShareDTO();
-        share.AddFilePath(Path.Combine(LGDouyinShareDTO.GetBaseDir(), "clip.mp4"));
+        share.AddFilePath(Path.Combine(shareDir, "clip.mp4"));
         share.SetShareType(LGDouyinShareDTO.Type.VIDEO);
         share.SetBackClass("com.unity3d.player.UnityPlayerActivity");
         share.SetDyMicroAPPInfo(appInfo);
-        print("share folder: " + LGDouyinShareDTO.GetBaseDir());
+        print("share folder: " + shareDir);
         var edit = new LGAIVideoEditorShareDTO();
         edit.SetInputVideoPath("clip.mp4");
         edit.SetDyShareAfterEditoredVideo(true);
         edit.SetDyMicroAPPInfo(appInfo);
-        print("video editor request: " + edit.GetAndroidJavaObject() + ", input " + edit.GetAndroidJavaObject().Get<string>("inputVideoPath") + ", mini-app " + edit.GetAndroidJavaObject().Get<AndroidJavaObject>("dyMicroAppInfo"));
+        AndroidJavaObject editJava = edit.GetAndroidJavaObject();
+        print("video editor request: " + editJava + ", input " + editJava.Get<string>("inputVideoPath") + ", mini-app " + editJava.Get<AndroidJavaObject>("dyMicroAppInfo"));
 
         print("-- parts no screen uses, on the start scene with a save");
         Screen.orientation = ScreenOrientation.Portrait;

@@ -1,6 +1,7 @@
 // Stand-in for the Android phone the game runs on: Unity's player activity
 // (com.unity3d.player.UnityPlayer.currentActivity), the network, notification settings and tray,
-// the app icon's badge, the vibration motor, and the SDK pages shown over the game, with what a user does to them.
+// the app icon's badge, the vibration motor, and the SDK pages shown over the game, with what a
+// user does to them.
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,7 @@
-// Stand-in for Unity's Application, SystemInfo, Handheld and PlayerPrefs: the game's folders (Assets found
-// from the current directory, saved data under $GAME_DATA_DIR or the user's home), a device id
-// kept on disk, and preferences kept in playerprefs.json, written on every change.
+// Stand-in for Unity's Application, SystemInfo, Handheld and PlayerPrefs: the game's folders
+// (Assets found from the current directory, saved data under $GAME_DATA_DIR or the user's home), a
+// device id kept on disk, the phone's vibration, and preferences kept in playerprefs.json, written
+// on every change.
 using System;
 using System.Collections.Generic;
 using System.IO;

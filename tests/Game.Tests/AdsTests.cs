@@ -128,10 +128,9 @@ public class AdsTests
         Assert.Equal(new[] { "Guest guest_" + AndroidPhone.deviceId, "fail -1" }, got);
     }
 
-    static AndroidJavaObject Java(object request, string member)
+    static AndroidJavaObject Java(LGBaseConfigAdDTO request)
     {
-        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-        return (AndroidJavaObject)(request.GetType().GetMethod(member, flags)?.Invoke(request, null) ?? typeof(LGBaseConfigAdDTO).GetProperty(member, flags).GetValue(request));
+        return (AndroidJavaObject)typeof(LGBaseConfigAdDTO).GetProperty("JavaObject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(request);
     }
 
     [Fact]
@@ -139,11 +138,11 @@ public class AdsTests
     {
         var fullScreen = new LGFullScreenVideoAdDTO();
         fullScreen.SetExpectedImageSize(new LGBaseConfigAdDTO.ExpectedImageSize(1080, 1920));
-        AndroidJavaObject size = Java(fullScreen, "JavaObject").Get<AndroidJavaObject>("expectedImageSize");
+        AndroidJavaObject size = Java(fullScreen).Get<AndroidJavaObject>("expectedImageSize");
         Assert.Equal((1080, 1920), (size.Get<int>("width"), size.Get<int>("height")));
         var banner = new LGNativeBannerAdDTO();
         banner.SetCodeID("b1");
-        Assert.Equal("b1", Java(banner, "JavaObject").Get<string>("codeID"));
+        Assert.Equal("b1", Java(banner).Get<string>("codeID"));
 
         var appInfo = new LGDouyinShareDTO.DyMicroAPPInfo();
         appInfo.SetAppTitle("Tank");
@@ -153,7 +152,7 @@ public class AdsTests
         share.AddFilePath("b.png");
         share.SetShareType(LGDouyinShareDTO.Type.PICTURE);
         share.SetDyMicroAPPInfo(appInfo);
-        AndroidJavaObject java = Java(share, "GetDouyinDTO");
+        AndroidJavaObject java = (AndroidJavaObject)typeof(LGDouyinShareDTO).GetMethod("GetDouyinDTO", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(share, null);
         Assert.Equal("[a.mp4, b.png]", java.Get<AndroidJavaObject>("pathList").ToString());
         Assert.Equal("PICTURE", java.Get<AndroidJavaObject>("type").ToString());
         AndroidJavaObject app = java.Get<AndroidJavaObject>("dyMicroAppInfo");
