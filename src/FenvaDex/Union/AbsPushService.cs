@@ -1,6 +1,7 @@
 /*
  * The push service of the SDK (AndroidPushService on Android). The game sets the static
  * callbacks, which get a notification's click or arrival as an entity holding what Java sent.
+ * The Android_ calls are Android only, so the base versions do nothing.
  */
 using System;
 using UnityEngine;
@@ -12,11 +13,11 @@ namespace FenvaDex.Union
         public static Action<NotifyClickCallbackEntity> Android_Notification_Click_Callback;
         public static Action<PushArriveCallbackEntity> Android_Push_Message_Arrive_Callback;
 
-        public abstract void InitAndroidCallbackFinish();
+        public virtual void InitAndroidCallbackFinish() { }
         public abstract bool Android_NotificationPermissionEnable();
         public abstract void SetRedBadgeNumber(int badgeNumber);
-        public abstract void Android_EnableRedBadgeWithDefaultStrategy(bool enable);
-        public abstract void Android_StartLaunchActivity();
+        public virtual void Android_EnableRedBadgeWithDefaultStrategy(bool enable) { }
+        public virtual void Android_StartLaunchActivity() { }
     }
 
     public class NotifyClickCallbackEntity

@@ -24,6 +24,7 @@ namespace FenvaDex.Union
 
         public override void InitAndroidCallbackFinish()
         {
+            base.InitAndroidCallbackFinish();
             // Both listeners are set together, and each call passes new proxies, so calling this
             // method again registers fresh ones.
             PushServiceJavaObject.Call("setOnPushClickListener", new OnNotificationClickListener("com.ss.union.sdk.push.callback.OnNotificationClickListener"));
@@ -54,13 +55,15 @@ namespace FenvaDex.Union
         
         public override void Android_EnableRedBadgeWithDefaultStrategy(bool enable)
         {
-            // The flag is sent to Java with the activity.
+            base.Android_EnableRedBadgeWithDefaultStrategy(enable);
+            // The base method runs first, then the flag is sent to Java with the activity.
             PushServiceJavaObject.Call("enableRedBadgeWithDefaultStrategy", AndroidObjectFactory.GetActivity(), enable);
         }
 
         public override void Android_StartLaunchActivity()
         {
-            // The Java call goes with the current activity.
+            base.Android_StartLaunchActivity();
+            // Same order as above: the base method, then the Java call with the current activity.
             PushServiceJavaObject.Call("startLaunchActivity", AndroidObjectFactory.GetActivity());
         }
 
