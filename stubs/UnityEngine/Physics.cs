@@ -1,7 +1,10 @@
 // Stand-in for Unity's physics (UnityEngine.Physics, Collider, BoxCollider, Rigidbody, Collision,
 // ContactPoint, RaycastHit): world-space axis-aligned boxes, bodies moved by their velocity and
 // gravity, trigger and collision messages when boxes start to overlap, static colliders pushing
-// bodies out, and ray and sphere queries against the same boxes.
+// bodies out, and ray and sphere queries against the same boxes. A collider's bounds are the box
+// around its turned box, as in Unity; only in the contact test is a body's box (every body of the
+// game is a box with a square footprint turning about the vertical axis) taken as its own box
+// unturned, so a tank heading diagonally passes gaps as wide as itself.
 using System;
 using System.Collections.Generic;
 
@@ -43,8 +46,8 @@ namespace UnityEngine
             var live = new bool[n];
             for (int i = 0; i < n; i++)
             {
-                box[i] = cols[i].bounds;
                 body[i] = cols[i].attachedRigidbody;
+                box[i] = body[i] != null && cols[i] is BoxCollider own ? own.UnturnedBounds() : cols[i].bounds;
                 live[i] = true;
             }
             var now = new Dictionary<long, Collider[]>();
@@ -200,6 +203,9 @@ namespace UnityEngine
                                       MathF.Abs(ax.z) + MathF.Abs(ay.z) + MathF.Abs(az.z));
             return new Bounds(t.TransformPoint(center), ext * 2f);
         }
+
+        // The box itself, unturned: its centre and its scaled size.
+        internal Bounds UnturnedBounds() { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
     }
 
 

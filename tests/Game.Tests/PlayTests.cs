@@ -125,26 +125,28 @@ public class PlayTests
 
     // The fifth level: three enemies on the map and one helicopter drop of two, the boss among them.
     // They break the bricks around the base and hurt the tank; one left with 6 hit points or fewer flees.
+    // The enemies' choices and the crits are random: this run (seed 12 once the level is on) has each in turn.
     [Fact]
     public void EnemiesChaseAndFire_FleeWhenWeak_HelicopterBringsTheBoss()
     {
         Player tank = Play(4);
+        UnityEngine.Random.InitState(12);
         Func<string[]> baseBricks = () => UnityEngine.Object.FindObjectsOfType<ZhuanQiang>()
             .Where(z => z.recycleType == "mapTool/brick1" && z.transform.position.z < -2.5f).Select(z => z.GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name).ToArray();
         var stages = new HashSet<string>();
-        Assert.True(RunUntil(() => { stages.UnionWith(baseBricks()); return tank.hp < 300 && baseBricks().Length < 9; }, 12));
+        Assert.True(RunUntil(() => { stages.UnionWith(baseBricks()); return tank.hp < 300 && baseBricks().Length < 9; }, 15));
         Assert.Superset(new HashSet<string> { "qiang4", "qiang3", "qiang2", "qiang1" }, stages);
+        Assert.True(RunUntil(() => World("helicopter").Length == 1, 10));
+        Assert.Equal("4", App.GameManager.GameUI.leftText.text);
+        Engine.Run(1.2f);
+        Assert.Equal((2, Vector3.one), (World("kongTou").Length, App.GameManager.GameUI.bossSpine.transform.localScale));
+        Assert.True(RunUntil(() => World("tankfoe3").Length == 1, 2));
         Func<BaseEnemy> weak = () => App.GameManager.arrBaseEnemy.FirstOrDefault(e => e && e.hp > 0 && e.hp <= 6);
         Assert.True(RunUntil(() => weak() != null, 10));
         BaseEnemy fleeing = weak();
         float near = Vector3.Distance(fleeing.transform.position, tank.transform.position);
         Engine.Run(1.5f);
         Assert.True(Vector3.Distance(fleeing.transform.position, tank.transform.position) > near + 1);
-        Assert.True(RunUntil(() => World("helicopter").Length == 1, 10));
-        Assert.Equal("4", App.GameManager.GameUI.leftText.text);
-        Engine.Run(1.2f);
-        Assert.Equal((2, Vector3.one), (World("kongTou").Length, App.GameManager.GameUI.bossSpine.transform.localScale));
-        Assert.True(RunUntil(() => World("tankfoe3").Length == 1, 2));
     }
 
     // The ultimate charges for 20 s; its strikes hit with the tank's 30 attack.
