@@ -208,7 +208,6 @@ namespace UnityEngine
         internal Bounds UnturnedBounds() { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
     }
 
-
     public class Rigidbody : Component
     {
         Vector3 m_Velocity;
