@@ -47,7 +47,7 @@ public class BaseBody : Base
         isDie = false;
         fireType = attr.FireType;
         this.recycleType = recycleType;
-        paoInitPos = paoModdle.localPosition;
+        paoInitPos = pao.localPosition;
         // 加血条
         AddBloodStrip();
     }
@@ -122,9 +122,9 @@ public class BaseBody : Base
     {
 
         var obj = App.BaseScene.getPrefabByName(tankPrefabType.tankDie, "Prefab/");
-        var mat = pao.GetComponentInChildren<MeshRenderer>().material.mainTexture;
-        obj.transform.Find("ps1/PathCell1").GetComponent<Renderer>().sharedMaterial.mainTexture = mat;
-        obj.transform.Find("ps1/PathCell2").GetComponent<Renderer>().sharedMaterial.mainTexture = mat;
+        var mat = pao.GetComponentInChildren<MeshRenderer>().sharedMaterial.mainTexture;
+        obj.transform.Find("ps1/PathCell1").GetComponent<Renderer>().material.mainTexture = mat;
+        obj.transform.Find("ps1/PathCell2").GetComponent<Renderer>().material.mainTexture = mat;
         obj.GetComponent<BaseBoomEffect>().init(new Vector3(transform.position.x, 0, transform.position.z), tankPrefabType.tankDie, 3);
     }
 
@@ -246,6 +246,7 @@ public class BaseBody : Base
                     var toP = Vector3.zero;
                     DOTween.To(() => toColor, (x) => toColor = x, 1, time1).OnUpdate(() =>
                    {
+                       if (target == null) return;
                        var  dir = target.position - this.transform.position;
                        int layerMask = ((1 << 8) | (1 << 10) | (1 << 11));// 按位运算
                        if (Physics.Raycast(new Ray(firePos.position, dir), out var hit, 100, layerMask))
@@ -280,7 +281,7 @@ public class BaseBody : Base
         RHPV += Time.deltaTime;
         if (RHPV >= RHPCD && attr.RHP > 0)
         {
-            hp += attr.RHP;
+            hp = Mathf.Min(attr.HP, hp + attr.RHP);
             RHPV = 0;
             ShowTiaoText(XueTiaoEnum.huiXue, attr.RHP);
             bloodStrip.GetComponent<bloodStrip>().SetHp(hp);
@@ -296,6 +297,7 @@ public class BaseBody : Base
         float runTIme = 0;
         DOTween.To(() => runTIme, (x) => runTIme = x, 1, 0.5f).OnUpdate(() =>
         {
+            if (this == null) return;
             Vector3 uiPos = App.GameManager.GetWordToUIP(transform.position);
             obj.transform.position = uiPos;
         });
@@ -340,7 +342,7 @@ public class BaseBody : Base
 
                 pao.DOBlendableLocalMoveBy(Vector3.forward * 0.2f, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
                 {
-                    paoModdle.localPosition = paoInitPos;
+                    pao.localPosition = paoInitPos;
                 });
             });
         }

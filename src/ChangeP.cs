@@ -72,7 +72,7 @@ public class ChangeP
         int y = (int)(distanceY / 2 -ddY);
         for (int i = 1; i < distanceX; i++)
         {
-            for(int j = 5; j < distanceY; j++)
+            for(int j = 1; j < distanceY; j++)
             {
                 int x1 = i - x;
                 int y1 = j - y;

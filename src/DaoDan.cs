@@ -79,7 +79,10 @@ public class DaoDan : Base
         }
 
         rigid.velocity = rigid.velocity;
-        transform.forward = rigid.velocity;
+        if (rigid.velocity != Vector3.zero)
+        {
+            transform.forward = rigid.velocity;
+        }
     }
 
 
@@ -245,10 +248,12 @@ public class DaoDan : Base
     }
 
     private Vector3 v;
+    private bool useGravity;
 
     public void OnPause()
     {
         v = rigid.velocity;
+        useGravity = rigid.useGravity;
         rigid.velocity = Vector3.zero;
         rigid.useGravity = false;
     }
@@ -256,7 +261,7 @@ public class DaoDan : Base
     public void OnContinue()
     {
         rigid.velocity = v;
-        rigid.useGravity = true;
+        rigid.useGravity = useGravity;
     }
     
 }

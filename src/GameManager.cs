@@ -586,7 +586,7 @@ public class GameManager {
     ///<summary>改变士官随机属性</summary>
     private void ChangSuiJiShuXing(ShiGuanData shiGuanData, soldier weiZhiConfig)
     {
-        ToolEnum[] arrEnum = new ToolEnum[] { ToolEnum.DEF, ToolEnum.ATT, ToolEnum.CDMG, ToolEnum.CDSP, ToolEnum.CRT, ToolEnum.DEF, ToolEnum.HP, ToolEnum.ISA, ToolEnum.RHP };
+        ToolEnum[] arrEnum = new ToolEnum[] { ToolEnum.DEF, ToolEnum.ATT, ToolEnum.CDMG, ToolEnum.CDSP, ToolEnum.CRT, ToolEnum.SPD, ToolEnum.HP, ToolEnum.ISA, ToolEnum.RHP, ToolEnum.RNG };
         ToolEnum random = arrEnum[UnityEngine.Random.Range(0, arrEnum.Length)];
         Dictionary<ToolEnum, float> addDic = new Dictionary<ToolEnum, float>();
         float jiaCheng = GetShiGuanJiaCheng(weiZhiConfig);

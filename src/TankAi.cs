@@ -52,7 +52,7 @@ public class TankAi : BaseMB {
                 break;
             case MoveStatus.zuiJi:
                 if(Vector3.Distance(player.position, transform.position) < baseBody.attr.RNG) {
-                    MoveToP(GetXunLuoP(player.position, baseBody.attr.RNG * 0.9f, App.GameManager.player.attr.RNG));
+                    MoveToP(GetXunLuoP(player.position, baseBody.attr.RNG * 0.9f / xunLuoRank, App.GameManager.player.attr.RNG / xunLuoRank));
                 } else {
                     MoveToP(player.position);
                 }
@@ -64,7 +64,7 @@ public class TankAi : BaseMB {
 
             case MoveStatus.taoPao:
                 Vector3 inDis = (transform.position - player.position).normalized * 10;
-                MoveToP(inDis);
+                MoveToP(transform.position + inDis);
                 break;
 
             case MoveStatus.zhaoJiDi:
@@ -227,7 +227,7 @@ public class TankAi : BaseMB {
 
         if(Vector3.Distance(transform.position, ying.position) > baseBody.attr.RNG)
             return false;
-        if(!baseBody.CheckWall(transform.position, player.position, "wall"))
+        if(!baseBody.CheckWall(transform.position, ying.position, "wall"))
             return false;
 
         ChangMoveStatus(MoveStatus.dingDianPaiHuai);

@@ -6,6 +6,7 @@ public class YouTong : ZhuanQiang {
     public float boomRang = 3;
 
     public override void onDie() {
+        isDie = true;
         setDelay(() =>
         {
             base.onDie();

@@ -33,7 +33,7 @@ public class ZhiShengJi : Base {
         arrNextP[c - 1] = GetRadomP(distance);
         for(var i = 0; i < arrPoint.Count; i++)
         {
-            arrNextP[i + 2] = new Vector3(arrPoint[i].x, 0, arrPoint[i].y); 
+            arrNextP[i + 2] = new Vector3(arrPoint[i].x, 0, arrPoint[i].y) * 0.5f; 
         }
                 DoBezier(transform, 3, arrNextP, 0, () => { Recycle(); });
 

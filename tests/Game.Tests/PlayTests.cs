@@ -111,6 +111,20 @@ public class PlayTests
         Assert.Contains("-30", Floating());
     }
 
+    // Two shells that land together set the drum off once: one blast, one loss of 10 %.
+    [Fact]
+    public void OilDrumHitTwiceAtOnce_ExplodesOnce()
+    {
+        Play(3);
+        Drive(0, 60, 1.5f);
+        Drive(60, 0, 0.3f);
+        YouTong drum = World("youtong").Single().GetComponent<YouTong>();
+        drum.beAttack(drum.hp);
+        drum.beAttack(drum.hp);
+        Engine.Run(0.4f);
+        Assert.Single(Floating(), "-30");
+    }
+
     // The grass straight above the start turns see-through and hides the tank while it is in it.
     [Fact]
     public void GrassHidesTheTank()
@@ -125,22 +139,22 @@ public class PlayTests
 
     // The fifth level: three enemies on the map and one helicopter drop of two, the boss among them.
     // They break the bricks around the base and hurt the tank; one left with 6 hit points or fewer flees.
-    // The enemies' choices and the crits are random: this run (seed 12 once the level is on) has each in turn.
+    // The enemies' choices and the crits are random: this run (seed 19 once the level is on) has each in turn.
     [Fact]
     public void EnemiesChaseAndFire_FleeWhenWeak_HelicopterBringsTheBoss()
     {
         Player tank = Play(4);
-        UnityEngine.Random.InitState(12);
+        UnityEngine.Random.InitState(19);
         Func<string[]> baseBricks = () => UnityEngine.Object.FindObjectsOfType<ZhuanQiang>()
             .Where(z => z.recycleType == "mapTool/brick1" && z.transform.position.z < -2.5f).Select(z => z.GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name).ToArray();
         var stages = new HashSet<string>();
-        Assert.True(RunUntil(() => { stages.UnionWith(baseBricks()); return tank.hp < 300 && baseBricks().Length < 9; }, 15));
-        Assert.Superset(new HashSet<string> { "qiang4", "qiang3", "qiang2", "qiang1" }, stages);
-        Assert.True(RunUntil(() => World("helicopter").Length == 1, 10));
+        Assert.True(RunUntil(() => { stages.UnionWith(baseBricks()); return World("helicopter").Length == 1; }, 20));
         Assert.Equal("4", App.GameManager.GameUI.leftText.text);
         Engine.Run(1.2f);
         Assert.Equal((2, Vector3.one), (World("kongTou").Length, App.GameManager.GameUI.bossSpine.transform.localScale));
         Assert.True(RunUntil(() => World("tankfoe3").Length == 1, 2));
+        Assert.True(RunUntil(() => { stages.UnionWith(baseBricks()); return tank.hp < 300 && baseBricks().Length < 9; }, 15));
+        Assert.Superset(new HashSet<string> { "qiang4", "qiang3", "qiang2", "qiang1" }, stages);
         Func<BaseEnemy> weak = () => App.GameManager.arrBaseEnemy.FirstOrDefault(e => e && e.hp > 0 && e.hp <= 6);
         Assert.True(RunUntil(() => weak() != null, 10));
         BaseEnemy fleeing = weak();
@@ -149,11 +163,60 @@ public class PlayTests
         Assert.True(Vector3.Distance(fleeing.transform.position, tank.transform.position) > near + 1);
     }
 
+    // Helicopter drops may land on any empty cell inside the fence, the bottom rows too.
+    [Fact]
+    public void DropCellsAreEveryEmptyCellInsideTheFence()
+    {
+        Play(4);
+        List<Vector3> cells = App.BaseScene.mapData.listKongDi;
+        Assert.Contains(new Vector3(-5, -8, 0), cells);
+        Assert.DoesNotContain(new Vector3(0, -8, 0), cells);
+        Assert.DoesNotContain(new Vector3(-6, 0, 0), cells);
+    }
+
+    // Put where each rule is tested: a weak enemy flees straight away from the tank, one chasing
+    // within range keeps between its own range and the tank's (its spots are random: seed 1 picks
+    // them), and one near the base with a clear line to it (the tank behind a wall) patrols the base.
+    [Fact]
+    public void EnemyAi_FleesAway_StaysInRange_PatrolsTheBaseOnItsOwnLineOfSight()
+    {
+        Player tank = Play(0);
+        BaseEnemy enemy = App.GameManager.arrBaseEnemy[0];
+        TankAi ai = enemy.GetComponent<TankAi>();
+        enemy.transform.position = new Vector3(-2, 0, 1.5f);
+        enemy.hp = 5;
+        ai.ChangMoveStatus(MoveStatus.zuiJi);
+        Engine.Run(1.5f);
+        Assert.Equal(MoveStatus.taoPao, ai.moveStatu);
+        Assert.InRange(enemy.transform.position.x, -2.2f, -1.8f);
+        Assert.InRange(enemy.transform.position.z, 2.5f, 3.5f);
+
+        enemy.transform.position = new Vector3(-2, 0, -1);
+        enemy.hp = 1000;
+        UnityEngine.Random.InitState(1);
+        ai.ChangMoveStatus(MoveStatus.zuiJi);
+        float farthest = 0;
+        for (float t = 0; t < 5; t += 0.1f)
+        {
+            Engine.Run(0.1f);
+            farthest = Mathf.Max(farthest, Vector3.Distance(enemy.transform.position, tank.transform.position));
+        }
+        Assert.InRange(farthest, 2, tank.attr.RNG + 0.25f);
+
+        enemy = App.GameManager.arrBaseEnemy[1];
+        ai = enemy.GetComponent<TankAi>();
+        enemy.transform.position = new Vector3(1, 0, -1.3f);
+        tank.transform.position = new Vector3(1, 0, 2.5f);
+        ai.ChangMoveStatus(MoveStatus.suiJiXunLuo);
+        Engine.Step();
+        Assert.Equal(MoveStatus.dingDianPaiHuai, ai.moveStatu);
+    }
+
     // The ultimate charges for 20 s; its strikes hit with the tank's 30 attack.
     [Fact]
     public void UltimateCharges_ClickedStrikesAlongTheBarrel()
     {
-        Play(0);
+        Play(1);
         Image button = GameWorld.Find<Image>("Canvas/GameUI/daZHao");
         GameWorld.Click("daZHao");
         Assert.Empty(World("DaZhao"));
@@ -177,6 +240,19 @@ public class PlayTests
         Play(0, 0, save);
         Assert.True(RunUntil(() => App.gameData.destoryTank > 0, 30));
         Assert.Equal(on, Android.AndroidPhone.vibrations > 0);
+    }
+
+    [Fact]
+    public void PauseAndClose_LeaveALandedMineOnTheGround()
+    {
+        Play(0, (int)BulletEnum.diLei);
+        Assert.True(RunUntil(() => World("diLei").Any(g => g.transform.position.y == 0), 12));
+        Transform mine = World("diLei").First(g => g.transform.position.y == 0).transform;
+        GameWorld.Click("stop");
+        Engine.Run(1f);
+        GameWorld.Click("PauseUI(Clone)/content/close");
+        Engine.Run(0.5f);
+        Assert.Equal(0, mine.position.y);
     }
 
     [Fact]
