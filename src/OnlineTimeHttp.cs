@@ -46,7 +46,7 @@ public class OnlineTimeHttp : MonoBehaviour
     protected void Awake()
     {
         DontDestroyOnLoad(gameObject);
-        userBaseData = JsonUtility.FromJson<userBaseData>(PlayerPrefs.GetString("_userBaseData"));
+        userBaseData = JsonUtility.FromJson<userBaseData>(PlayerPrefs.GetString("_userBaseData")) ?? new userBaseData();
 
         // A null or empty stored id starts a fresh registration; any other id is used as is.
         if (userBaseData.id == null || userBaseData.id == "")

@@ -28,12 +28,12 @@ namespace UnityEngine
             return sw.ToString();
         }
 
-        // An empty or null string gives an object with its default values.
+        // An empty or null string gives null, as in Unity.
         public static T FromJson<T>(string json)
         {
+            if (string.IsNullOrEmpty(json)) return (T)(object)null;
             object obj = UnityFields.Create(typeof(T));
-            if (!string.IsNullOrEmpty(json))
-                using (var r = new StringReader(json)) s_Serializer.Populate(r, obj);
+            using (var r = new StringReader(json)) s_Serializer.Populate(r, obj);
             return (T)obj;
         }
 
