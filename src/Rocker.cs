@@ -132,7 +132,7 @@ public class Rocker : ScrollRect //继承UI套件的可滚动画框ScrollRect插
 
                 if(touch.phase == TouchPhase.Moved)
                 {
-                    setDirection(touch.position, 0);
+                    setDirection(touch.position, touch.fingerId);
                 }
                 else if(touch.phase == TouchPhase.Began)
                 {
@@ -147,7 +147,7 @@ public class Rocker : ScrollRect //继承UI套件的可滚动画框ScrollRect插
                 }
                 else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
-                    onUp(0);
+                    onUp(touch.fingerId);
                 }
 
             }
@@ -157,7 +157,7 @@ public class Rocker : ScrollRect //继承UI套件的可滚动画框ScrollRect插
                 {
                     if(Input.GetTouch(i).phase == TouchPhase.Moved)
                     {
-                        setDirection(Input.GetTouch(i).position, i);
+                        setDirection(Input.GetTouch(i).position, Input.GetTouch(i).fingerId);
                     }
                     else if(Input.GetTouch(i).phase == TouchPhase.Began)
                     {
@@ -166,7 +166,7 @@ public class Rocker : ScrollRect //继承UI套件的可滚动画框ScrollRect插
                     }
                     else if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                     {
-                        onUp(i);
+                        onUp(Input.GetTouch(i).fingerId);
                     }
                     else
                     {

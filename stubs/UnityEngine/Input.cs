@@ -10,6 +10,7 @@ namespace UnityEngine
 
     public struct Touch
     {
+        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -26,11 +27,16 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Touches.Count > 0 && s_Touches[0].phase == TouchPhase.Ended; }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 
-        internal static void TouchDown(Vector2 p)
+        // A new touch takes the lowest finger id that no touch holds; gives that id.
+        internal static int TouchDown(Vector2 p)
         {
-            s_Touches.Add(new Touch { position = p, phase = TouchPhase.Began });
+            int id = 0;
+            while (IndexOf(id) >= 0) id++;
+            s_Touches.Add(new Touch { fingerId = id, position = p, phase = TouchPhase.Began });
             mousePosition = p;
+            return id;
         }
+        internal static int IndexOf(int fingerId) { return s_Touches.FindIndex(t => t.fingerId == fingerId); }
         internal static void TouchMove(int finger, Vector2 p)
         {
             Touch t = s_Touches[finger];

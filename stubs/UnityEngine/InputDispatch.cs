@@ -38,8 +38,8 @@ namespace UnityEngine
 
     public static partial class Engine
     {
-        static GameObject s_DragTarget;
-        static PointerEventData s_Pointer;
+        // Each touch's drag target and pointer, by finger id.
+        static readonly Dictionary<int, KeyValuePair<GameObject, PointerEventData>> s_Drags = new Dictionary<int, KeyValuePair<GameObject, PointerEventData>>();
 
         public static void SetScreenSize(int width, int height)
         {
@@ -68,40 +68,45 @@ namespace UnityEngine
             return true;
         }
 
-        // Touch down at a screen point (next frame): starts the touch Input reports and sends
-        // OnBeginDrag to the drag handler of the topmost UI object under the point.
+        // Touch down at a screen point (next frame): starts a touch that Input reports, with the
+        // lowest free finger id (0 for the first), and sends OnBeginDrag to the drag handler of the
+        // topmost UI object under the point. Move and release act on the touch with the given
+        // finger id, by default the last one down.
         public static void TouchDown(float x, float y)
         {
             var p = new Vector2(x, y);
             InputQueue.Add(() =>
             {
-                Input.TouchDown(p);
-                s_Pointer = new PointerEventData { position = p };
-                s_DragTarget = DragTargetAt(p);
-                if (s_DragTarget != null) SendUi<IBeginDragHandler>(s_DragTarget, h => h.OnBeginDrag(s_Pointer));
+                var e = new PointerEventData { position = p };
+                GameObject target = DragTargetAt(p);
+                s_Drags[Input.TouchDown(p)] = new KeyValuePair<GameObject, PointerEventData>(target, e);
+                if (target != null) SendUi<IBeginDragHandler>(target, h => h.OnBeginDrag(e));
             });
         }
 
-        public static void TouchMove(float x, float y)
+        public static void TouchMove(float x, float y, int finger = -1)
         {
             var p = new Vector2(x, y);
             InputQueue.Add(() =>
             {
-                if (Input.touchCount == 0) return;
-                Input.TouchMove(Input.touchCount - 1, p);
-                s_Pointer.position = p;
-                if (s_DragTarget != null) SendUi<IDragHandler>(s_DragTarget, h => h.OnDrag(s_Pointer));
+                int i = finger < 0 ? Input.touchCount - 1 : Input.IndexOf(finger);
+                if (i < 0) return;
+                Input.TouchMove(i, p);
+                if (!s_Drags.TryGetValue(Input.GetTouch(i).fingerId, out var drag)) return;
+                drag.Value.position = p;
+                if (drag.Key != null) SendUi<IDragHandler>(drag.Key, h => h.OnDrag(drag.Value));
             });
         }
 
-        public static void TouchUp()
+        public static void TouchUp(int finger = -1)
         {
             InputQueue.Add(() =>
             {
-                if (Input.touchCount == 0) return;
-                Input.TouchUp(Input.touchCount - 1);
-                if (s_DragTarget != null) SendUi<IEndDragHandler>(s_DragTarget, h => h.OnEndDrag(s_Pointer));
-                s_DragTarget = null;
+                int i = finger < 0 ? Input.touchCount - 1 : Input.IndexOf(finger);
+                if (i < 0) return;
+                Input.TouchUp(i);
+                if (!s_Drags.Remove(Input.GetTouch(i).fingerId, out var drag)) return;
+                if (drag.Key != null) SendUi<IEndDragHandler>(drag.Key, h => h.OnEndDrag(drag.Value));
             });
         }
 

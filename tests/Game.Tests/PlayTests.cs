@@ -52,6 +52,23 @@ public class PlayTests
         Assert.Equal(-2, tank.position.x, 3);
         Drive(60, 0, 1.5f);
         Assert.InRange(tank.position.x, -1.48f, -1.47f);
+        // Three fingers down, the third steers; after the first lifts it still steers, and once
+        // all are lifted the ring is gone and the tank stands.
+        for (int i = 0; i < 3; i++, Engine.Step()) Engine.TouchDown(400 + 100 * i, 400);
+        Engine.TouchMove(400, 460, 2);
+        Engine.Run(0.2f);
+        Engine.TouchUp(0);
+        Engine.Step();
+        float x = tank.position.x;
+        Engine.TouchMove(340, 400, 2);
+        Engine.Run(0.3f);
+        Assert.True(tank.position.x < x - 0.1f);
+        Engine.TouchUp(2);
+        Engine.TouchUp(1);
+        Engine.Step();
+        Vector3 stands = tank.position;
+        Engine.Run(0.5f);
+        Assert.Equal((stands, null), (tank.position, GameObject.Find("Canvas/Rocker/innerRing")));
     }
 
     // Player 20 + ordinary shell 10 + 1 against 80 hit points: 31 a hit, 46.5 a critical one (x1.5, shown as -46).
