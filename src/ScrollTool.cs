@@ -120,7 +120,7 @@ public sealed class ScrollTool : ScrollRect
 		{
 			if (time < 0.001f)
 			{
-				base.content.localPosition = new Vector3(offset, transform.localPosition.y, transform.localPosition.z);
+				base.content.localPosition = new Vector3(-offset, transform.localPosition.y, transform.localPosition.z);
 				return;
 			}
 			float distance = offset + transform.localPosition.x;
@@ -164,7 +164,7 @@ public sealed class ScrollTool : ScrollRect
 		{
 			if (time < 0.001f)
 			{
-				base.content.localPosition = new Vector3(offset, transform.localPosition.y, transform.localPosition.z);
+				base.content.localPosition = new Vector3(-offset, transform.localPosition.y, transform.localPosition.z);
 				return;
 			}
 			if (Mathf.Abs(offset + transform.localPosition.x) < 0.001f)

@@ -119,6 +119,10 @@ public class PartsTests
         list.OnValueChanged();
         Engine.Run(0.4f);
         Assert.Equal(-250, list.content.localPosition.x, 2);
+        list.ScrollToIndex(10, 0f);
+        float at = list.content.localPosition.x;
+        list._ScrollByOffset(200, 0f);
+        Assert.Equal((-750f, -200f), (at, list.content.localPosition.x));
     }
 
     [Fact]
