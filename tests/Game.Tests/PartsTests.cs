@@ -73,6 +73,16 @@ public class PartsTests
         fly.TuBiaoDong();
         Engine.Run(1.5f);
         Assert.True(frame.localScale.x == 1 && icon.localScale.x < 1);
+        // A burst under a parent that is then destroyed (as at a scene change); the next burst still shows ten coins.
+        fly.PrefabFather = Ui("burst");
+        Engine.KeyPress(KeyCode.F);
+        Engine.Run(3f);
+        UnityEngine.Object.Destroy(fly.PrefabFather.gameObject);
+        fly.PrefabFather = canvas;
+        Engine.Step();
+        Engine.KeyPress(KeyCode.D);
+        Engine.Step();
+        Assert.Equal(10, flying("coin(Clone)") + flying("jinbi1(Clone)"));
     }
 
     [Fact]
