@@ -46,7 +46,7 @@ public class Progress : MonoBehaviour
                 {
                     cb();
                 }
-            }
+            }, delayTime
             );
     }
 
@@ -71,7 +71,7 @@ public class Progress : MonoBehaviour
                 {
                     cb();
                 }
-            }
+            }, delayTime
             );
     }
 
@@ -83,12 +83,13 @@ public class Progress : MonoBehaviour
     /// <param name="time"></param>
     /// <param name="anction"></param>
     /// <param name="cb"></param>
-    public void jumpScoreEffect(float fromScor, float toScore, float time, System.Action<float> anction, System.Action cb = null)
+    /// <param name="delayTime"></param>
+    public void jumpScoreEffect(float fromScor, float toScore, float time, System.Action<float> anction, System.Action cb = null, float delayTime = 0)
     {
         // The tween's getter and setter both capture this local. OnUpdate reads it after each
         // step, so the callback sees every value between the two ends.
         float socreTiao = fromScor;
-        Tween tween = DOTween.To(() => (socreTiao), (x) => socreTiao = x, toScore, time);
+        Tween tween = DOTween.To(() => (socreTiao), (x) => socreTiao = x, toScore, time).SetDelay(delayTime);
         tween.OnUpdate(() =>
         {
             anction(socreTiao);
