@@ -56,18 +56,21 @@ public class ReadLevel
 
         WWW www = new WWW(filePath);
 
-        if (www.error != null)
-        {
-            Debug.LogError("error : " + filePath);
-            return "";
-        }
-
         while (!www.isDone)
         {
             //阻塞同步来读取
         }
 
-        return www.text;
+        if (www.error != null)
+        {
+            Debug.LogError("error : " + filePath);
+            www.Dispose();
+            return "";
+        }
+
+        string text = www.text;
+        www.Dispose();
+        return text;
     }
 
     static string GetFilePathOfStreamingAssetsPath(string filePath)

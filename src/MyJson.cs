@@ -21,14 +21,6 @@ public class MyJson
     {
         string path = GetFilePathOfStreamingAssetsPath(jsonFilePath);
         WWW rs = new WWW(path);
-        // On error the path is logged and an empty string comes back, so Init then deserializes
-        // empty text.
-        if (rs.error != null)
-        {
-            Debug.LogError("error : " + path);
-            return "";
-        }
-
         // Spins on the calling thread until the request finishes, so Init returns only after the
         // text has been read.
         while (true)
@@ -36,7 +28,18 @@ public class MyJson
             if (rs.isDone == true)
                 break;
         }
-        return rs.text;
+
+        // On error the path is logged and an empty string comes back, so Init then deserializes
+        // empty text.
+        if (rs.error != null)
+        {
+            Debug.LogError("error : " + path);
+            rs.Dispose();
+            return "";
+        }
+        string text = rs.text;
+        rs.Dispose();
+        return text;
     }
     private static string GetFilePathOfStreamingAssetsPath(string filePath)
     {

@@ -92,8 +92,9 @@ namespace UnityEngine
         }
     }
 
-    // Reads a local file (a path or a file:// URL) at once: text, bytes, error, isDone.
-    public sealed class WWW
+    // Reads a local file (a path or a file:// URL) at once: text, bytes, error, isDone; Dispose
+    // lets the read data go.
+    public sealed class WWW : IDisposable
     {
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
@@ -112,5 +113,7 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
+
+        public void Dispose() { bytes = null; }
     }
 }
