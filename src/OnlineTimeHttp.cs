@@ -234,6 +234,7 @@ public class OnlineTimeHttp : MonoBehaviour
             Debug.Log(webRequest.downloadHandler.text);
             successCb(webRequest.downloadHandler.text);
         }
+        webRequest.Dispose();
     }
 
 
@@ -271,6 +272,7 @@ public class OnlineTimeHttp : MonoBehaviour
         {
             successCb(webRequest.downloadHandler.text);
         }
+        webRequest.Dispose();
     }
 }
 

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient();
         readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -28,6 +28,14 @@ namespace UnityEngine.Networking
         }
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() }; }
         public void SetRequestHeader(string name, string value) { m_Headers[name] = value; }
+
+        // Lets the request go, with its handlers and their data (Unity disposes the handlers too).
+        public void Dispose()
+        {
+            if (downloadHandler != null) downloadHandler.m_Data = null;
+            downloadHandler = null;
+            uploadHandler = null;
+        }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
