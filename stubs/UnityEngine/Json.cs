@@ -28,12 +28,12 @@ namespace UnityEngine
             return sw.ToString();
         }
 
-        // An empty or null string gives an object with its default values.
+        // An empty or null string gives null, as in Unity.
         public static T FromJson<T>(string json)
         {
+            if (string.IsNullOrEmpty(json)) return (T)(object)null;
             object obj = UnityFields.Create(typeof(T));
-            if (!string.IsNullOrEmpty(json))
-                using (var r = new StringReader(json)) s_Serializer.Populate(r, obj);
+            using (var r = new StringReader(json)) s_Serializer.Populate(r, obj);
             return (T)obj;
         }
 
@@ -92,8 +92,9 @@ namespace UnityEngine
         }
     }
 
-    // Reads a local file (a path or a file:// URL) at once: text, bytes, error, isDone.
-    public sealed class WWW
+    // Reads a local file (a path or a file:// URL) at once: text, bytes, error, isDone; Dispose
+    // lets the read data go.
+    public sealed class WWW : IDisposable
     {
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
@@ -112,5 +113,7 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
+
+        public void Dispose() { bytes = null; }
     }
 }

@@ -73,6 +73,16 @@ public class PartsTests
         fly.TuBiaoDong();
         Engine.Run(1.5f);
         Assert.True(frame.localScale.x == 1 && icon.localScale.x < 1);
+        // A burst under a parent that is then destroyed (as at a scene change); the next burst still shows ten coins.
+        fly.PrefabFather = Ui("burst");
+        Engine.KeyPress(KeyCode.F);
+        Engine.Run(3f);
+        UnityEngine.Object.Destroy(fly.PrefabFather.gameObject);
+        fly.PrefabFather = canvas;
+        Engine.Step();
+        Engine.KeyPress(KeyCode.D);
+        Engine.Step();
+        Assert.Equal(10, flying("coin(Clone)") + flying("jinbi1(Clone)"));
     }
 
     [Fact]
@@ -119,6 +129,10 @@ public class PartsTests
         list.OnValueChanged();
         Engine.Run(0.4f);
         Assert.Equal(-250, list.content.localPosition.x, 2);
+        list.ScrollToIndex(10, 0f);
+        float at = list.content.localPosition.x;
+        list._ScrollByOffset(200, 0f);
+        Assert.Equal((-750f, -200f), (at, list.content.localPosition.x));
     }
 
     [Fact]
