@@ -23,8 +23,6 @@ public static class GameWorld
     public static void Start(GameData save = null)
     {
         Engine.Reset();
-        // A new run starts without the coins CoinFly kept from the last one (they died with it).
-        ((Stack<GameObject>)typeof(CoinFly).GetField("_CoinGoStack", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         // The phone and the ad SDK are a new app start too: no ad left loaded, no page open.
         Android.AndroidPhone.Reset();
         typeof(FenvaDex.Union.Singeton<FenvaDex.Union.Demo_RewardVideoAd>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
