@@ -263,11 +263,11 @@ static class Example
         astar.seeker = seeker.GetComponent<Seeker>();
         astar.target = new GameObject("flag").transform;
         astar.target.position = new Vector3(4, 0, 0);
-        astar.ssss();
+        astar.StartPathToTarget();
         for (int i = 0; i < 3; i++)
         {
             Engine.Run(0.8f);
-            print("AstarTest.ssss, wall at x 0: seeker at " + seeker.transform.position);
+            print("AstarTest.StartPathToTarget, wall at x 0: seeker at " + seeker.transform.position);
         }
 
         var fuZhu = Ui("fuZhuOne", canvas, typeof(FuZhuOne)).GetComponent<FuZhuOne>();

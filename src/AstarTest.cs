@@ -17,7 +17,7 @@ public class AstarTest : MonoBehaviour
     {
     }
 
-    public void ssss()
+    public void StartPathToTarget()
     {
         seeker.StartPath(this.seeker.transform.position, target.position);
     }

@@ -63,8 +63,8 @@ public class CameraFollow : MonoBehaviour
         float cR = -29.881596f;
         initPos = new Vector3(transform.position.x, 18 + cR * (scrwidth / srchight - 0.5622189f), transform.position.z);
         zRat = initPos.z;
-        float gzium = 29.881596f;
-        zMin = -6 + gzium * (scrwidth / srchight - 0.5622189f);
+        float zR = 29.881596f;
+        zMin = -6 + zR * (scrwidth / srchight - 0.5622189f);
 
         if (srchight / scrwidth > 1.9)
         {

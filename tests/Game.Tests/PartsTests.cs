@@ -259,7 +259,7 @@ public class PartsTests
         test.seeker = seeker.GetComponent<Seeker>();
         test.target = new GameObject("flag").transform;
         test.target.position = new Vector3(4, 0, 0);
-        test.ssss();
+        test.StartPathToTarget();
         float wide = 0;
         for (int i = 0; i < 125; i++, Engine.Step()) wide = Math.Max(wide, Math.Abs(seeker.transform.position.z));
         Assert.True(wide >= 2);
