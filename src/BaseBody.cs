@@ -257,7 +257,7 @@ public class BaseBody : Base
 
                    }).OnComplete(() =>
                    {
-                       { lineCom.Recycle(); this.KaiPaoAnction(); GeneratBullets(toP, tankPrefabType.jiGuang, attr); };
+                       lineCom.Recycle(); this.KaiPaoAnction(); GeneratBullets(toP, tankPrefabType.jiGuang, attr);
 
                    });
                 }

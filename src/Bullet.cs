@@ -209,7 +209,7 @@ public class Bullet : Base
                 break;
             case TankTag.BAOXIANG:
                 collision.gameObject.GetComponent<BaoXiang>().beAttack(1);
-                if ((fromAttr.FireType != BulletEnum.chuanJia))
+                if (fromAttr.FireType != BulletEnum.chuanJia)
                 {
                     OnDie();
                 }
@@ -218,7 +218,7 @@ public class Bullet : Base
             case TankTag.ZHUANQIANG:
                 bool isChuanJia = fromAttr.FireType == BulletEnum.chuanJia;
                 collision.gameObject.GetComponent<ZhuanQiang>().beAttack(isChuanJia ? 999 : 1);
-                if ((!isChuanJia))
+                if (!isChuanJia)
                 {
                     OnDie();
                 }
@@ -228,7 +228,7 @@ public class Bullet : Base
                 BaseEnemy enemy = collision.gameObject.GetComponent<BaseEnemy>();
                 AtkData enemyData = App.GameManager.GetDmg(1, fromAttr, enemy.attr);
                 enemy.BeAttack(enemyData);
-                if ((fromAttr.FireType != BulletEnum.chuanJia))
+                if (fromAttr.FireType != BulletEnum.chuanJia)
                 {
                     OnDie();
                 }
@@ -246,7 +246,7 @@ public class Bullet : Base
                     collision.gameObject.GetComponent<Bullet>().OnDie();
                 }
 
-                if ((fromAttr.FireType != BulletEnum.chuanJia))
+                if (fromAttr.FireType != BulletEnum.chuanJia)
                 {
                     OnDie();
                 }

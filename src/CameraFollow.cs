@@ -79,8 +79,8 @@ public class CameraFollow : MonoBehaviour
 
     private void SiPeiUiNode(GameObject uiNode)
     {
-        Vector3 init = ((RectTransform) uiNode.GetComponent<RectTransform>()).localPosition;
+        Vector3 init = uiNode.GetComponent<RectTransform>().localPosition;
         init.y *= (1 + offsetSize / offsetRate);
-        ((RectTransform) uiNode.GetComponent<RectTransform>()).localPosition = init;
+        uiNode.GetComponent<RectTransform>().localPosition = init;
     }
 }

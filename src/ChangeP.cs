@@ -76,7 +76,7 @@ public class ChangeP
             {
                 int x1 = i - x;
                 int y1 = j - y;
-                if (!((dicXY.ContainsKey(x1)&&dicXY[x1].Contains(y1))))
+                if (!(dicXY.ContainsKey(x1)&&dicXY[x1].Contains(y1)))
                 {
                     listKongDi.Add(new Vector3(x1, y1, 0));
                 }

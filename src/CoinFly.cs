@@ -36,7 +36,7 @@ public class CoinFly : MonoBehaviour
 
         for (int i = 0; i < _CoinCount; i++)
         {
-            var coinIndex = i; var trans = (Transform)null;
+            var coinIndex = i; Transform trans = null;
             // Coins destroyed with their parent (at a scene change) are dropped from the stack.
             while (_CoinGoStack.Count > 0 && _CoinGoStack.Peek() == null) _CoinGoStack.Pop();
             if (_CoinGoStack.Count > 0)

@@ -44,7 +44,7 @@ public class EnemyBullet : Bullet
             case TankTag.ZHUANQIANG:
                 bool isChuanJia = fromAttr.FireType == BulletEnum.chuanJia;
                 collision.gameObject.GetComponent<ZhuanQiang>().beAttack(isChuanJia ? 999 : 1);
-                if ((!isChuanJia))
+                if (!isChuanJia)
                 {
                     OnDie();
                 }
@@ -54,7 +54,7 @@ public class EnemyBullet : Bullet
                 AtkData playerData =
                     App.GameManager.GetDmg(1, fromAttr, App.GameManager.player.attr);
                 collision.gameObject.GetComponent<Player>().BeAttack(playerData);
-                if ((fromAttr.FireType != BulletEnum.chuanJia))
+                if (fromAttr.FireType != BulletEnum.chuanJia)
                 {
                     OnDie();
                 }

@@ -12,8 +12,8 @@ public class ShiPei1 : MonoBehaviour
 {
 	private void Awake()
 	{
-		ShiPei1.device_width = (float)Screen.width;
-		ShiPei1.device_height = (float)Screen.height;
+		ShiPei1.device_width = Screen.width;
+		ShiPei1.device_height = Screen.height;
 		float standardRatio = ShiPei1.standard_width / ShiPei1.standard_height;
 		float deviceRatio = ShiPei1.device_width / ShiPei1.device_height;
 		if (deviceRatio < standardRatio)

@@ -14,8 +14,6 @@ public class TextClick : MonoBehaviour, IPointerClickHandler
         {
             TMP_LinkInfo linkInfo = this.text.textInfo.linkInfo[linkTaged];
 
-            string selectedInk = linkInfo.GetLinkID();
-
             Debug.LogError(linkInfo.GetLinkID());
         }
     }
