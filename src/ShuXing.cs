@@ -89,7 +89,7 @@ public class ShuXing : BaseUI
         this.suiPianText.text = String.Format("{0}/{1}", App.gameData.playerSuiPian, App.GameManager.GetNeedSuiPian());
 
 
-        bool isShowTuPo = App.gameData.playerSuiPian >= App.GameManager.GetNeedSuiPian() && App.gameData.playerStar < 5;
+        bool isShowTuPo = App.gameData.playerSuiPian >= App.GameManager.GetNeedSuiPian() && App.gameData.playerStar < App.GameManager.tuPoMax;
         this.setState(this.tuPoBtn, !isShowTuPo);
 
         

@@ -176,7 +176,7 @@ public class TankAi : BaseMB {
         changeMoveStatuValue += Time.deltaTime;
         if(aiPath.velocity.sqrMagnitude <= 0.1f && changeMoveStatuValue > xunLuoDis) {
             var att = MyJson.config.tankFoe[baseBody.tankId].attHome;
-            var newStatu =(MoveStatus)( UnityEngine.Random.Range(0, 1f) > att ? 1 : 2);
+            var newStatu = UnityEngine.Random.Range(0, 1f) > att ? MoveStatus.suiJiXunLuo : MoveStatus.zhaoJiDi;
             ChangMoveStatus(newStatu);
             changeMoveStatuValue = 0;
             return true;
