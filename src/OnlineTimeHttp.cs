@@ -219,7 +219,7 @@ public class OnlineTimeHttp : MonoBehaviour
         if (webRequest.isHttpError || webRequest.isNetworkError)
         {
             //服务器有问题
-            Debug.LogError((webRequest.error));
+            Debug.LogError(webRequest.error);
             if (failCb != null)
             {
                 failCb();
@@ -258,7 +258,7 @@ public class OnlineTimeHttp : MonoBehaviour
         if (webRequest.isHttpError || webRequest.isNetworkError)
         {
             //服务器有问题
-            Debug.LogError((webRequest.error));
+            Debug.LogError(webRequest.error);
             if (failCb != null)
             {
                 failCb();

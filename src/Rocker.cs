@@ -22,7 +22,7 @@ public class Rocker : ScrollRect //继承UI套件的可滚动画框ScrollRect插
 //正在触动的手指id
     int? runingId;
     public bool isRun;//是否在控
-    float standard_height = 1386;
+    float standard_height = ShiPei1.standard_height;
     float scale = 1f;
 
     protected override void Start()

@@ -156,7 +156,7 @@ public sealed class ScrollTool : ScrollRect
 			// limit on the move.
 			int speed = 150;
 			this.m_Moving = true;
-			this.m_Velocity0.y = (float)speed;
+			this.m_Velocity0.y = speed;
 			this.m_MoveTargetPosition = new Vector3(transform.localPosition.x, offset, transform.localPosition.z);
 			this.m_MoveTime = time;
 		}
@@ -174,7 +174,7 @@ public sealed class ScrollTool : ScrollRect
 			}
 			int speed = 150;
 			this.m_Moving = true;
-			this.m_Velocity0.x = (float)speed;
+			this.m_Velocity0.x = speed;
 			this.m_MoveTargetPosition = new Vector3(-offset, transform.localPosition.y, transform.localPosition.z);
 			this.m_MoveTime = time;
 		}
