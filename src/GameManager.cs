@@ -578,7 +578,7 @@ public class GameManager {
                 addDic.Add(ToolEnum.HP, (int)playerFixAttr.HP * jiaCheng);
                 break;
             case ShiGuanWeiZhi.danYao:
-                addDic.Add(ToolEnum.ISA, (playerFixAttr.ISA * jiaCheng));
+                addDic.Add(ToolEnum.ISA, playerFixAttr.ISA * jiaCheng);
                 break;
         }
         shiGuanData.addAttr.Add(addDic);
@@ -760,20 +760,20 @@ public class GameManager {
     /// <summary>领取是否cd好了</summary>
     public bool GetLeftTimeCan(double left)
     {
-        return (24 * 3600 - (GetLeftTime(left))) <= 0;
+        return (24 * 3600 - GetLeftTime(left)) <= 0;
     }
     public string GetLeftTimeStr(double left)
     {
-        int haoMiao = 24 * 3600 - (GetLeftTime(left));
+        int haoMiao = 24 * 3600 - GetLeftTime(left);
         int shijian = (int)(haoMiao / 3600f);
         int fenzhong = ((int)(haoMiao / 60f))%60;
-        int aa = Mathf.Max(0, Mathf.FloorToInt(haoMiao % 60));
+        int miao = Mathf.Max(0, Mathf.FloorToInt(haoMiao % 60));
         string strShiJian = "";
         strShiJian += shijian >= 10 ? shijian.ToString() : "0" + shijian;
         strShiJian += ":";
         strShiJian += fenzhong >= 10 ? fenzhong.ToString() : "0" + fenzhong;
         strShiJian += ":";
-        strShiJian += aa >= 10 ? aa.ToString() : "0" + aa;
+        strShiJian += miao >= 10 ? miao.ToString() : "0" + miao;
         if (haoMiao <= 0) {
             strShiJian = "00:00:00";
         }
@@ -816,7 +816,7 @@ public class GameManager {
 
         enemyCount += addCount;
         int yu = addCount % addTimes;
-        int shang = Mathf.FloorToInt((float)addCount / (float)addTimes);
+        int shang = Mathf.FloorToInt((float)addCount / addTimes);
         for (int i = addTimes - 1; i >= 0; i--)
         {
             if (yu > 0)

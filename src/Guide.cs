@@ -252,7 +252,7 @@ public class Guide : BaseUI ,IDragHandler, IBeginDragHandler
     {
         float fromCount = 0f;
         float toCount = str.Length;
-        var a = DOTween.To(() =>
+        DOTween.To(() =>
         {
             return fromCount;
         }, (x) =>
