@@ -37,7 +37,7 @@ namespace Android
             { "com.ss.union.sdk.ad.dto.LGBaseConfigAdDTO$ExpectedImageSize", typeof(ImageSize) },
             { "com.ss.union.sdk.videoshare.dto.LGDouYinShareDTO", typeof(DouYinShare) },
             { "com.ss.union.sdk.videoshare.dto.LGDouYinShareDTO$Type", typeof(ShareType) },
-            { "com.fenvadex.sdk.open.aweme.base.TikTokMicroAppInfo", typeof(MicroAppInfo) },
+            { "com.bytedance.sdk.open.aweme.base.TikTokMicroAppInfo", typeof(MicroAppInfo) },
             { "com.ss.union.sdk.videoshare.dto.LGAIVideoEditorShareDTO", typeof(JavaObject) },
         };
 

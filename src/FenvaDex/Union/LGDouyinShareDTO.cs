@@ -65,7 +65,7 @@ namespace FenvaDex.Union {
             public DyMicroAPPInfo () {
                 // If this Java object is null, every setter below returns without effect and
                 // GetAndroidJavaObject returns null.
-                dyMicroAPPInfo = new AndroidJavaObject ("com.fenvadex.sdk.open.aweme.base.TikTokMicroAppInfo");
+                dyMicroAPPInfo = new AndroidJavaObject ("com.bytedance.sdk.open.aweme.base.TikTokMicroAppInfo");
             }
 
             public void SetAppTitle (string title) {
